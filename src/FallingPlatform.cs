@@ -1,0 +1,34 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class FallingPlatform : MonoBehaviour
+{
+    private Rigidbody2D ob;
+    public float fallDelay;
+    // Use this for initialization
+    void Start()
+    {
+        ob = GetComponent<Rigidbody2D>();
+    }
+
+    private void Collision2D(Collider2D col)
+    {
+        if (col.GetComponent<Collider2D>().CompareTag("Player"))
+        {
+            StartCoroutine(Fall());
+        }
+    }
+
+    /// <summary>
+    /// After fallDelay the body turns dynamic so gravity acts on it, and its collider turns into a
+    /// trigger so it stops carrying the player.
+    /// </summary>
+    IEnumerator Fall()
+    {
+        yield return new WaitForSeconds(fallDelay);
+        ob.isKinematic = false;
+        GetComponent<Collider2D>().isTrigger = true;
+        yield return 0;
+    }
+}
