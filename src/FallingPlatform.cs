@@ -12,9 +12,9 @@ public class FallingPlatform : MonoBehaviour
         ob = GetComponent<Rigidbody2D>();
     }
 
-    private void Collision2D(Collider2D col)
+    private void OnCollisionEnter2D(Collision2D col)
     {
-        if (col.GetComponent<Collider2D>().CompareTag("Player"))
+        if (col.collider.CompareTag("Player"))
         {
             StartCoroutine(Fall());
         }
