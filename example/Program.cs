@@ -59,9 +59,9 @@ static string Describe()
     var sign = Object.FindObjectOfType<Sign>();
     var platform = Object.FindObjectOfType<FallingPlatform>();
     var rock = GameObject.Find("Rock");
-    var enemies = Object.FindObjectsOfType<GoblinAI>().Select(e => $"goblin {e.curHealth}")
-        .Concat(Object.FindObjectsOfType<MinotaurAI>().Select(e => $"minotaur {e.curHealth}"))
-        .Concat(Object.FindObjectsOfType<Dragon_Attack>().Select(e => $"dragon {e.curHealth}"));
+    var enemies = Object.FindObjectsOfType<GoblinAI>().Select(e => $"goblin {e.curHealth} at {e.transform.position.x:0.0}")
+        .Concat(Object.FindObjectsOfType<MinotaurAI>().Select(e => $"minotaur {e.curHealth} at {e.transform.position.x:0.0}"))
+        .Concat(Object.FindObjectsOfType<Dragon_Attack>().Select(e => $"dragon {e.curHealth} at {e.transform.position.x:0.0}"));
     return string.Join(" | ", new[]
     {
         $"level {Application.loadedLevel}",
@@ -69,7 +69,7 @@ static string Describe()
         $"points {gm.points} Highscore {(PlayerPrefs.HasKey("Highscore") ? PlayerPrefs.GetInt("Highscore") : "none")} text \"{gm.InputText.text}\"",
         sign == null ? null : $"sign {(sign.text.activeSelf ? "shown" : "hidden")}",
         $"pause {(Object.FindObjectOfType<PauseMenu>().Pause.activeSelf ? "shown" : "hidden")} timeScale {Time.timeScale} cursor {Cursor.visible}",
-        $"enemies {string.Join(", ", enemies)}",
+        $"enemies {string.Join(", ", enemies.DefaultIfEmpty("none"))}",
         platform == null ? null : $"platform y {platform.transform.position.y:0.00}",
         rock == null ? null : $"rock y {rock.transform.position.y:0.00}",
     }.Where(part => part != null));
