@@ -84,7 +84,7 @@ public static class Levels
         var attack = dragon.AddComponent<Dragon_Attack>();
         (attack.fireball, attack.rock, attack.target, attack.shootPoint) = (fireball, rock, player, new GameObject("ShootPoint").transform);
         attack.shootPoint.parent = dragon.transform;
-        (attack.shootInterval, attack.fireballSpeed, attack.timing3, attack.range) = (1.5f, 10, 3, 8);
+        (attack.maxHealth, attack.shootInterval, attack.fireballSpeed, attack.timing3, attack.range) = (80, 2, 10, 3, 8);
         attack.attackTrigger = Hit(attack, 0, 3);
         dragon.AddComponent<DragonAI>().target = player;
     }

@@ -179,6 +179,10 @@ public class GameTests
         Frames(10);
         Assert.NotSame(dying, Player);
         Assert.Equal((1, 3, 75, 100), (Application.loadedLevel, Player.curHealth, Gm.points, PlayerPrefs.GetInt("Highscore")));
+        // Only a respawn carries the points over.
+        Find<PauseMenu>().Restart();
+        Frames(1);
+        Assert.Equal(0, Gm.points);
     }
 
     [Fact]
@@ -237,12 +241,13 @@ public class GameTests
         var dragon = Find<Dragon_Attack>();
         var rock = GameObject.Find("Rock").transform;
         Frames(1);
-        Assert.Equal("Boss health: 200", Gm.InputText.text);
-        // It flies into range, shoots while coolDown3 runs down, then flies at the player and strikes.
-        Frames(230);
+        Assert.Equal("Boss health: 80", Gm.InputText.text);
+        // It flies into range and shoots while coolDown3 runs down, then flies at the player and strikes.
+        for (int i = 0; i < 600 && Player.curHealth == 3; i++) Frames(1);
         Assert.Equal(2, Player.curHealth);
-        Frames(195);
-        Assert.True(dragon.attackTrigger.enabled);
+        Assert.True(Vector3.Distance(dragon.transform.position, Player.transform.position) > 5);
+        for (int i = 0; i < 600 && !dragon.attackTrigger.enabled; i++) Frames(1);
+        Frames(1);
         Assert.True(Vector3.Distance(dragon.transform.position, Player.transform.position) < 2);
         Assert.Equal(1, Player.curHealth);
         dragon.curHealth = 0;
@@ -269,11 +274,9 @@ public class GameTests
         Frames(1, press: "Pause");
         Assert.Equal(1f, Time.timeScale);
         var player = Player;
-        Gm.points = 10;
         pause.Restart();
         Frames(1);
         Assert.NotSame(player, Player);
-        Assert.Equal(0, Gm.points);
         Find<PauseMenu>().MainMenu();
         Frames(1);
         Assert.Equal((0, 1), (Application.loadedLevel, PlayerPrefs.GetInt("Number")));
