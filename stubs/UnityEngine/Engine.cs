@@ -44,8 +44,9 @@ namespace UnityEngine
             foreach (var entry in routines.ToList())
             {
                 routines.Remove(entry);
-                if (scene.Contains(entry.owner.gameObject) && Time.time < entry.resumeAt) routines.Add(entry);
-                else if (scene.Contains(entry.owner.gameObject)) Resume(entry.owner, entry.routine);
+                if (!scene.Contains(entry.owner.gameObject)) continue;
+                if (Time.time < entry.resumeAt) routines.Add(entry);
+                else Resume(entry.owner, entry.routine);
             }
             scene.RemoveAll(g => Ancestors(g).Any(destroyed.Contains));
             destroyed.Clear();
