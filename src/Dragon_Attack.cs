@@ -92,10 +92,10 @@ public class Dragon_Attack : MonoBehaviour
                     if (script.pathIsEnded)
                     {
                         // At the path's end the hit trigger opens, coolDown3 refills and a force
-                        // is applied, which starts a new shooting phase.
+                        // along its facing and up is applied, which starts a new shooting phase.
                         attackTrigger.enabled = true;
                         coolDown3 = timing3;
-                        rb.AddForce(new Vector3(transform.position.x * 100, transform.position.y * 200, transform.position.z));
+                        rb.AddForce(new Vector3(transform.localScale.x * 100, transform.localScale.y * 200, transform.position.z));
                     }
 
                     else if (!script.pathIsEnded)

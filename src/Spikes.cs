@@ -16,10 +16,10 @@ public class Spikes : MonoBehaviour
         if (col.CompareTag("Player"))
         {
             player.Damage(1);
-            // Knockback only happens if the hit did not kill. The player's own position is passed
-            // as the direction.
+            // Knockback only happens if the hit did not kill. The player's facing is passed as the
+            // direction, so the push is back from where it faces and up.
             if (player.curHealth > 0)
-                StartCoroutine(player.Knockback(0.02f, 50, player.transform.position));
+                StartCoroutine(player.Knockback(0.02f, 50, player.transform.localScale));
         }
     }
 }

@@ -50,7 +50,7 @@ public class Spikes_Up : MonoBehaviour
             // follows only if health remains.
             player.Damage(1);
             if(player.curHealth > 0)
-            StartCoroutine(player.Knockback(0.02f, 50, player.transform.position));
+            StartCoroutine(player.Knockback(0.02f, 50, player.transform.localScale));
         }
     }
 }

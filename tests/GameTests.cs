@@ -149,18 +149,24 @@ public class GameTests
     {
         Start(1);
         var spikesUp = Find<Spikes_Up>();
-        PlaceAt(9.2f);
-        Frames(3);
+        var body = Player.GetComponent<Rigidbody2D>();
+        float Push(float x)
+        {
+            PlaceAt(x);
+            body.velocity = Vector2.zero;
+            Frames(2);
+            return body.velocity.x;
+        }
+        float push = Push(9.2f);
         Assert.Equal(2, Player.curHealth);
-        Assert.True(Player.transform.position.x < 9.2f);
+        Assert.True(push < 0);
         Assert.False(spikesUp.awake);
         PlaceAt(12.5f);
         Frames(1);
         Assert.True(spikesUp.awake);
-        PlaceAt(14.2f);
-        Frames(3);
+        // Back from where the player faces, as hard wherever the hazard stands.
+        Assert.Equal(push, Push(14.2f), 3);
         Assert.Equal(1, Player.curHealth);
-        Assert.True(Player.transform.position.x < 14.2f);
         Player.transform.position = new Vector3(37, -6);
         Frames(1);
         Assert.Equal(0, Player.curHealth);
@@ -248,6 +254,9 @@ public class GameTests
         Assert.True(Vector3.Distance(dragon.transform.position, Player.transform.position) > 5);
         for (int i = 0; i < 600 && !dragon.attackTrigger.enabled; i++) Frames(1);
         Frames(1);
+        // Its strike pushes it along its facing and up, not by where it stands.
+        var body = dragon.GetComponent<Rigidbody2D>();
+        Assert.Equal((100 / body.mass * Time.deltaTime, 200 / body.mass * Time.deltaTime), (body.velocity.x, body.velocity.y));
         Assert.True(Vector3.Distance(dragon.transform.position, Player.transform.position) < 2);
         Assert.Equal(1, Player.curHealth);
         dragon.curHealth = 0;
