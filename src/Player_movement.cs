@@ -172,12 +172,13 @@ public class Player_movement : MonoBehaviour
 
         // Zeroing vertical speed makes the push start from rest vertically.
         ob.velocity = new Vector2(ob.velocity.x, 0);
-        // Nothing yields inside the loop, so every push lands in one frame. With a duration of
-        // 0.02 at 60 fps, the loop runs twice.
+        // One push a frame until knockDuration has passed. With a duration of 0.02 at 60 fps, it
+        // pushes in two frames.
         while (knockDuration > timer)
         {
             timer += Time.deltaTime;
             ob.AddForce(new Vector3(knockDirection.x * -100, knockDirection.y * knockPower, transform.position.z));
+            yield return null;
         }
 
         yield return 0;
