@@ -53,10 +53,10 @@ public static class Levels
         spikesUp.AddComponent<Animator>();
         spikesUp.AddComponent<Spikes_Up>().wakeRange = 3;
         var goblin = Enemy<GoblinAI>("Goblin", 22);
-        (goblin.maxHealth, goblin.range) = (100, 2);
+        (goblin.maxHealth, goblin.range, goblin.speed) = (100, 2, 3);
         (goblin.target, goblin.attackTrigger, goblin.points) = (player, Hit(goblin, 0.8f, 1), Patrol(goblin));
         var minotaur = Enemy<MinotaurAI>("Minotaur", 30);
-        (minotaur.maxHealth, minotaur.range) = (120, 2);
+        (minotaur.maxHealth, minotaur.range, minotaur.speed) = (120, 2, 3);
         (minotaur.target, minotaur.attackTrigger, minotaur.points) = (player, Hit(minotaur, -0.8f, 1), Patrol(minotaur));
         var platform = Box("FallingPlatform", 37, -0.25f, 4, 0.5f);
         platform.AddComponent<Rigidbody2D>().isKinematic = true;

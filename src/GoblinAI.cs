@@ -89,7 +89,7 @@ public class GoblinAI : MonoBehaviour
             attack = true;
             walking = false;
             idle = false;
-            attackTrigger.enabled = true;
+            attackTrigger.enabled = !dead;
 
             if (change)
             {
@@ -159,8 +159,7 @@ public class GoblinAI : MonoBehaviour
 
             if (walking)
             {
-                // speed is overwritten here, so the step is always 3 units per second.
-                transform.position = Vector3.MoveTowards(transform.position, points[currentPoint].position, speed = Time.deltaTime * 3);
+                transform.position = Vector3.MoveTowards(transform.position, points[currentPoint].position, speed * Time.deltaTime);
             }
         }
     }

@@ -96,7 +96,7 @@ public class MinotaurAI : MonoBehaviour
             attack = true;
             walking = false;
             idle = false;
-            attackTrigger.enabled = true;
+            attackTrigger.enabled = !dead;
 
             if (change)
             {
@@ -166,8 +166,7 @@ public class MinotaurAI : MonoBehaviour
 
             if (walking)
             {
-                // speed is overwritten here, so the step is always 3 units per second.
-                transform.position = Vector3.MoveTowards(transform.position, points[currentPoint].position, speed = Time.deltaTime * 3);
+                transform.position = Vector3.MoveTowards(transform.position, points[currentPoint].position, speed * Time.deltaTime);
             }
         }
     }
