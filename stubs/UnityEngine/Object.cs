@@ -82,9 +82,7 @@ namespace UnityEngine
         /// <summary>Calls the method on every script of this object and of its parents.</summary>
         public void SendMessageUpwards(string methodName, object value)
         {
-            for (var t = transform; t != null; t = t.parent)
-                foreach (var script in t.gameObject.components.OfType<MonoBehaviour>().ToList())
-                    Engine.Call(script, methodName, value);
+            for (var t = transform; t != null; t = t.parent) Engine.Send(t.gameObject, methodName, value);
         }
 
         internal Component Clone() => (Component)MemberwiseClone();
