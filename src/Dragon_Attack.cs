@@ -135,7 +135,7 @@ public class Dragon_Attack : MonoBehaviour
             // The angle turns the fireball about Z to face its travel direction. Aim (0,1) gives
             // 90 degrees.
             float angle = Mathf.Atan2(aim.y, aim.x) * Mathf.Rad2Deg;
-            newFireball = Instantiate(fireball, shootPoint.transform.position, Quaternion.AngleAxis(angle, Vector3.forward)) as GameObject;
+            newFireball = Instantiate(fireball, shootPoint.transform.position, Quaternion.AngleAxis(angle, Vector3.forward));
             // aim was normalized, so the speed is fireballSpeed whatever the distance.
             newFireball.GetComponent<Rigidbody2D>().velocity = aim * fireballSpeed;
            
