@@ -4,12 +4,12 @@ using UnityEngine;
 
 public class FallingPlatform : MonoBehaviour
 {
-    private Rigidbody2D ob;
+    private Rigidbody2D rb;
     public float fallDelay;
     // Use this for initialization
     void Start()
     {
-        ob = GetComponent<Rigidbody2D>();
+        rb = GetComponent<Rigidbody2D>();
     }
 
     private void OnCollisionEnter2D(Collision2D col)
@@ -27,7 +27,7 @@ public class FallingPlatform : MonoBehaviour
     IEnumerator Fall()
     {
         yield return new WaitForSeconds(fallDelay);
-        ob.isKinematic = false;
+        rb.isKinematic = false;
         GetComponent<Collider2D>().isTrigger = true;
         yield return 0;
     }

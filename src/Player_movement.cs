@@ -12,7 +12,7 @@ public class Player_movement : MonoBehaviour
     public float jumpPower = 150f;
     public bool grounded;
     public int maxHealth = 3;
-    private Rigidbody2D ob;
+    private Rigidbody2D rb;
     private Animator anim;
     private gameMaster gm;
     public int curHealth;
@@ -27,7 +27,7 @@ public class Player_movement : MonoBehaviour
     void Start()
     {
         canMove = true;
-        ob = gameObject.GetComponent<Rigidbody2D>();
+        rb = gameObject.GetComponent<Rigidbody2D>();
         anim = gameObject.GetComponent<Animator>();
 
         // Level 1 starts at full health. Later levels read "Health", and a missing key reads as 0.
@@ -49,7 +49,7 @@ public class Player_movement : MonoBehaviour
     void Update()
     {
         anim.SetBool("Ground", grounded);
-        anim.SetFloat("Speed", Mathf.Abs(ob.velocity.x));
+        anim.SetFloat("Speed", Mathf.Abs(rb.velocity.x));
 
         // Reset every frame. Die sets it again while health stays 0.
         dead = false;
@@ -70,7 +70,7 @@ public class Player_movement : MonoBehaviour
             if (Input.GetButtonDown("Jump") && grounded)
             {
                 source.PlayOneShot(sound[0]);
-                ob.AddForce(Vector2.up * jumpPower);
+                rb.AddForce(Vector2.up * jumpPower);
 
             }
         }
@@ -98,29 +98,29 @@ public class Player_movement : MonoBehaviour
     {
         // While grounded, x velocity is scaled by 0.75 each physics step (3, then 2.25, then
         // 1.69), which acts as ground friction.
-        Vector3 easeVelocity = ob.velocity;
-        easeVelocity.y = ob.velocity.y;
+        Vector3 easeVelocity = rb.velocity;
+        easeVelocity.y = rb.velocity.y;
         easeVelocity.z = 0.0f;
         easeVelocity.x *= 0.75f;
 
         float h = Input.GetAxis("Horizontal");
         if (grounded)
         {
-            ob.velocity = easeVelocity;
+            rb.velocity = easeVelocity;
         }
         if (canMove)
         {
-            ob.AddForce((Vector2.right) * speed * h);
+            rb.AddForce((Vector2.right) * speed * h);
 
             // Caps horizontal speed at maxSpeed after the input force.
-            if (ob.velocity.x > maxSpeed)
+            if (rb.velocity.x > maxSpeed)
             {
-                ob.velocity = new Vector2(maxSpeed, ob.velocity.y);
+                rb.velocity = new Vector2(maxSpeed, rb.velocity.y);
             }
 
-            if (ob.velocity.x < -maxSpeed)
+            if (rb.velocity.x < -maxSpeed)
             {
-                ob.velocity = new Vector2(-maxSpeed, ob.velocity.y);
+                rb.velocity = new Vector2(-maxSpeed, rb.velocity.y);
             }
         }
     }
@@ -171,13 +171,13 @@ public class Player_movement : MonoBehaviour
         float timer = 0;
 
         // Zeroing vertical speed makes the push start from rest vertically.
-        ob.velocity = new Vector2(ob.velocity.x, 0);
+        rb.velocity = new Vector2(rb.velocity.x, 0);
         // One push a frame until knockDuration has passed. With a duration of 0.02 at 60 fps, it
         // pushes in two frames.
         while (knockDuration > timer)
         {
             timer += Time.deltaTime;
-            ob.AddForce(new Vector3(knockDirection.x * -100, knockDirection.y * knockPower, transform.position.z));
+            rb.AddForce(new Vector3(knockDirection.x * -100, knockDirection.y * knockPower, transform.position.z));
             yield return null;
         }
 
